@@ -94,6 +94,7 @@ namespace LANNOLOR.Chart.TSPlot
             this.styleSettingsControl1.Name = "styleSettingsControl1";
             this.styleSettingsControl1.Size = new System.Drawing.Size(143, 219);
             this.styleSettingsControl1.TabIndex = 2;
+            this.styleSettingsControl1.Visible = false;
             // 
             // treeTS
             // 
@@ -103,7 +104,6 @@ namespace LANNOLOR.Chart.TSPlot
             this.treeTS.Name = "treeTS";
             this.treeTS.Size = new System.Drawing.Size(143, 219);
             this.treeTS.TabIndex = 0;
-            this.treeTS.Visible = false;
             this.treeTS.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeTS_AfterSelect);
             this.treeTS.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.treeTS_NodeMouseClick);
             // 
