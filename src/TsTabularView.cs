@@ -141,9 +141,15 @@ namespace LANNOLOR.Chart.TSPlot
         /// <param name="tsData">Time series data to remove</param>
         public void Remove(TimeSeriesData tsData)
         {
-            // Only the stored list changes. The column and rows stay until the next fill rebuilds
-            // the join.
+            // The series' column goes too, and the join is rebuilt, so each remaining column keeps
+            // reading its own slot.
             _tsDataList.Remove(tsData);
+            var column = Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => Equals(c.Tag, tsData));
+            if (column != null)
+                Columns.Remove(column);
+            _jointData = JoinTsData(_tsDataList);
+            _dts = _jointData.Keys.ToList();
+            RowCount = _dts.Count;
         }
 
         /// <summary>
