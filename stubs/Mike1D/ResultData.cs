@@ -202,27 +202,11 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
                 if (data.Steps.Count != TimesList.Count)
                     throw new FormatException(string.Format("{0}: {1} Values lines expected for each Data line", Connection.FilePath.FullFilePath, TimesList.Count));
                 if (Parameters.UseUbgUnits)
-                    ConvertToUserUnits(data, units[data.Quantity]);
+                    data.Steps.ForEach(step => EUMWrapper.ToUserUnit(units[data.Quantity], step, (float)DeleteValue));
             }
             if (Parameters.UseUbgUnits)
                 foreach (var quantity in Quantities)
-                {
-                    string abbreviation;
-                    EUMWrapper.eumGetUnitAbbreviation((int)EUMWrapper.GetUserUnit(units[quantity]), out abbreviation);
-                    quantity.EumQuantity.UnitAbbreviation = abbreviation;
-                }
-        }
-
-        private void ConvertToUserUnits(DataItem data, eumUnit unit)
-        {
-            var userUnit = EUMWrapper.GetUserUnit(unit);
-            foreach (var step in data.Steps)
-                for (int i = 0; i < step.Length; i++)
-                {
-                    double converted;
-                    if (step[i] != DeleteValue && EUMWrapper.eumConvertUnit((int)unit, step[i], (int)userUnit, out converted))
-                        step[i] = (float)converted;
-                }
+                    quantity.EumQuantity.UnitAbbreviation = EUMWrapper.ToUserUnit(units[quantity], new float[0], 0);
         }
     }
 }

@@ -217,17 +217,8 @@ namespace LANNOLOR.Generic.MikeZero.DFS.Converters
     {
         internal override void Convert(DfsDynamicItemInfo item, float[] values, float deleteValue)
         {
-            var userUnit = EUMWrapper.GetUserUnit(item.Unit);
-            for (int s = 0; s < values.Length; s++)
-            {
-                double converted;
-                if (values[s] != deleteValue && EUMWrapper.eumConvertUnit((int)item.Unit, values[s], (int)userUnit, out converted))
-                    values[s] = (float)converted;
-            }
-            string abbreviation;
-            EUMWrapper.eumGetUnitAbbreviation((int)userUnit, out abbreviation);
-            item.Unit = userUnit;
-            item.Quantity.UnitAbbreviation = abbreviation;
+            item.Quantity.UnitAbbreviation = EUMWrapper.ToUserUnit(item.Unit, values, deleteValue);
+            item.Unit = EUMWrapper.GetUserUnit(item.Unit);
         }
     }
 }

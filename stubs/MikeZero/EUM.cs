@@ -117,6 +117,24 @@ namespace LANNOLOR.Generic.MikeZero
             return info != null;
         }
 
+        /// <summary>
+        /// Converts the values in place to the user's unit, leaving delete values as they are, and
+        /// gives the user's unit's abbreviation.
+        /// </summary>
+        public static string ToUserUnit(eumUnit unit, float[] values, float deleteValue)
+        {
+            var userUnit = GetUserUnit(unit);
+            for (int i = 0; i < values.Length; i++)
+            {
+                double converted;
+                if (values[i] != deleteValue && eumConvertUnit((int)unit, values[i], (int)userUnit, out converted))
+                    values[i] = (float)converted;
+            }
+            string abbreviation;
+            eumGetUnitAbbreviation((int)userUnit, out abbreviation);
+            return abbreviation;
+        }
+
         /// <summary>The base unit of the unit's group, which is the user's unit for it.</summary>
         public static eumUnit GetUserUnit(eumUnit unit)
         {
