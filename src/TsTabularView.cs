@@ -149,7 +149,11 @@ namespace LANNOLOR.Chart.TSPlot
                 Columns.Remove(column);
             _jointData = JoinTsData(_tsDataList);
             _dts = _jointData.Keys.ToList();
-            RowCount = _dts.Count;
+            // RowCount can't be set below 1 while AllowUserToAddRows is set.
+            if (_dts.Count > 0)
+                RowCount = _dts.Count;
+            else
+                Rows.Clear();
         }
 
         /// <summary>
