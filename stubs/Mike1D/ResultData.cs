@@ -206,7 +206,7 @@ namespace LANNOLOR.Mike1D.ResultDataAccess
             }
             if (Parameters.UseUbgUnits)
                 foreach (var quantity in Quantities)
-                    quantity.EumQuantity.UnitAbbreviation = EUMWrapper.ToUserUnit(units[quantity], new float[0], 0);
+                    quantity.EumQuantity.UnitAbbreviation = EUMWrapper.GetUserUnitAbbreviation(units[quantity]);
         }
     }
 }

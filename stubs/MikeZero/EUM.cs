@@ -130,8 +130,14 @@ namespace LANNOLOR.Generic.MikeZero
                 if (values[i] != deleteValue && eumConvertUnit((int)unit, values[i], (int)userUnit, out converted))
                     values[i] = (float)converted;
             }
+            return GetUserUnitAbbreviation(unit);
+        }
+
+        /// <summary>The abbreviation of the user's unit for the unit's group.</summary>
+        public static string GetUserUnitAbbreviation(eumUnit unit)
+        {
             string abbreviation;
-            eumGetUnitAbbreviation((int)userUnit, out abbreviation);
+            eumGetUnitAbbreviation((int)GetUserUnit(unit), out abbreviation);
             return abbreviation;
         }
 
