@@ -39,9 +39,7 @@ namespace LANNOLOR.Chart.TSPlot
             }
             set
             {
-                // Pages are matched by Title, so after a rename two pages can share a title and
-                // the first one in Pages wins for selection and removal.
-                int index = value == null ? -1 : Pages.FindIndex(v => v.Title == value.Title);
+                int index = value == null ? -1 : Pages.IndexOf(value);
                 if (index != _SelectedIndex)
                 {
                     // Setting SelectedTab below raises SelectedIndexChanged, whose handler assigns
@@ -144,9 +142,8 @@ namespace LANNOLOR.Chart.TSPlot
         {
             if(page != null)
             {
-                // Title is the lookup key, for the same reason as in the SelectedPage setter. A
-                // page that is not in Pages is ignored.
-                int index = Pages.FindIndex(v => v.Title == page.Title);
+                // A page that is not in Pages is ignored.
+                int index = Pages.IndexOf(page);
                 if(index < 0)
                     return;
 

@@ -477,7 +477,6 @@ namespace LANNOLOR.Chart.TSPlot
         /// <param name="tsDataList">The ts data list.</param>
         public void PlotTimeSeries(IDictionary<TimeSeriesData, TimeSeriesStyle> tsDataList)
         {
-            // An empty input returns early, so the call below always has a first pair to read.
             if (tsDataList.Count < 1)
             {
                 return;
@@ -486,10 +485,11 @@ namespace LANNOLOR.Chart.TSPlot
             {
                 PlotTimeSeriesCore(pair.Key, pair.Value);
             }
-            var firstone = tsDataList.FirstOrDefault();
-            // Only the first pair's group is synced with the panel; other groups in the same call
-            // are not.
-            SynchronizeChartStyles(firstone.Key.Target());
+            // Every group plotted in this call is synced with the panel.
+            foreach (var target in tsDataList.Keys.Select(ts => ts.Target()).Distinct())
+            {
+                SynchronizeChartStyles(target);
+            }
 
             // A single chart is left at its own extent; with several charts each one is set to the
             // combined extent.
@@ -608,13 +608,11 @@ namespace LANNOLOR.Chart.TSPlot
         /// </summary>
         private void SynchronizeChartStyles(string target)
         {
-            // Set before the early return below, so a missing target leaves the flag set and later
-            // current-item changes stop refilling the grid until another call finishes.
-            _inTsGridSeting = true;
             if (string.IsNullOrEmpty(target) || !_tsPlotCharts.ContainsKey(target))
             {
                 return;
             }
+            _inTsGridSeting = true;
             var tocGroupName = target;
             TimeSeriesChartView tsPlotTarget = _tsPlotCharts[target];
             var tsLines = tsPlotTarget.ChartTimeSeries.TsChart.Series.Cast<TimeSeriesLine>();
@@ -634,8 +632,8 @@ namespace LANNOLOR.Chart.TSPlot
             toc.StyleAppeareanceList = ReplaceByGroup(toc.StyleAppeareanceList, ids, tocGroupName);
 
             toc.UpdateContent();
-            // Cleared only on the normal path; the flag suppresses grid refills that UpdateContent
-            // raises through OnCurrentItemChanged while the list is rebuilt.
+            // The flag suppresses grid refills that UpdateContent raises through
+            // OnCurrentItemChanged while the list is rebuilt.
             _inTsGridSeting = false;
         }
 

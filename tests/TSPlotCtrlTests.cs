@@ -66,6 +66,36 @@ namespace LANNOLOR.Chart.TSPlot.Tests
         }
 
         [Fact]
+        public void APageRenamedToAnotherPagesTitleIsStillTheOneSelectedAndClosed()
+        {
+            var ctrl = new TSPlotCtrl();
+            using (Host(ctrl))
+            {
+                var first = ctrl.AddPage();
+                var second = ctrl.AddPage();
+                OnDialog<RenameForm>(dialog =>
+                {
+                    dialog.PageTitle = "TSPlot-1";
+                    ((Button)dialog.AcceptButton).PerformClick();
+                });
+                Field<ToolStripMenuItem>(ctrl, "MenuItemRename").PerformClick();
+                Assert.Equal("TSPlot-1", second.Title);
+
+                var tabs = (TabControl)ctrl.Controls[0];
+                tabs.SelectedIndex = 0;
+                tabs.SelectedIndex = 1;
+                Assert.Same(second, ctrl.SelectedPage);
+                var level = ctrl.CreatePlotData(Data("relative.dfs0"), 1, false);
+                ctrl.PlotTimeSeries(level, null, false);
+                Assert.Equal(new[] { level }, second.TSList);
+
+                Field<ToolStripMenuItem>(ctrl, "MenuItemClose").PerformClick();
+                Assert.Equal(new[] { first }, ctrl.Pages);
+                Assert.Same(first.Tab, tabs.SelectedTab);
+            }
+        }
+
+        [Fact]
         public void RemovingAPageThatIsNotInPagesChangesNothing()
         {
             var ctrl = new TSPlotCtrl();

@@ -131,6 +131,30 @@ namespace LANNOLOR.Chart.TSPlot.Tests
         }
 
         [Fact]
+        public void EveryTargetOfADictionaryKeepsItsChart()
+        {
+            var left = Ts("l", "Left", new[] { 1.0, 2.0 }, new[] { 3.0, 4.0 });
+            var right = Ts("r", "Right", new[] { 1.0, 2.0 }, new[] { 7.0, 8.0 });
+            _view.PlotTimeSeries(new Dictionary<TimeSeriesData, TimeSeriesStyle> { { left, null }, { right, null } });
+            Assert.Equal(new[] { "G1", "G2", "Left", "Right" }, _view.OrderedTargets);
+            Assert.Same(right, Toc.StyleAppeareanceList.OfType<TsPlotItem>().Last().TSData);
+
+            _view.FindForm().Width -= 100;
+            Assert.Equal(new[] { "G1", "G2", "Left", "Right" }, Charts().Keys);
+            Toc.SelectItem(Item(right));
+            Toc.ChangeAppearance(Trigger.Draw);
+            Assert.Equal(new object[] { right }, Tags(Charts()["Right"]));
+        }
+
+        [Fact]
+        public void TheTableFollowsTheTocAfterAPlainSeries()
+        {
+            _view.PlotTimeSeries(new TimeSeriesData { Name = "plain", XValues = new[] { 1.0 }, YValues = new[] { 9.0 } }, null);
+            Toc.SelectItem(Item(_c));
+            Assert.Equal(new[] { "1", "2" }, Table());
+        }
+
+        [Fact]
         public void QueriesAndUpdatesFollowThePlottedSeries()
         {
             Assert.Equal(new[] { "G1", "G2" }, _view.OrderedTargets);
