@@ -82,6 +82,7 @@ namespace LANNOLOR.Chart.TSPlot
                 // update name on tabpage
                 page.Tab.Text = page.Title;
             }
+            dlg.Dispose();
         }
 
         private void MenuItemClose_Click(object sender, EventArgs e)
@@ -149,6 +150,10 @@ namespace LANNOLOR.Chart.TSPlot
 
                 // remove the tsPlotPage
                 Pages.RemoveAt(index);
+                // the next page takes the removed page's index, so the selection is cleared first
+                // for the update below to see a change
+                if (index == _SelectedIndex)
+                    _SelectedIndex = -1;
 
                 // remove the tabpage
                 tabTSCtrl.TabPages.Remove(page.Tab);
@@ -294,6 +299,7 @@ namespace LANNOLOR.Chart.TSPlot
                         // stored as an OLE Automation date.
                         tsData.XValues[timeStepNo] = t0.AddSeconds(item.TimeInSeconds(fileInfo.TimeAxis)).ToOADate();
                         break;
+                    case TimeAxisType.TimeNonEquidistant:
                     case TimeAxisType.TimeEquidistant:
                         double xvalue;
                         if (xIsEqDistTime)

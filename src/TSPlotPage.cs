@@ -161,8 +161,8 @@ namespace LANNOLOR.Chart.TSPlot
                     return;
 
                 string xTitle;
-                // Only the first series added sets the X column and the row count, so all later
-                // series share the X values of the first one.
+                // Only the first series added sets the X column, so all later series share the X
+                // values of the first one; a longer later series adds rows with a blank X.
                 if (gridTS.Columns.Count == 1)
                 {
                     xTitle = tsData.XisTime ? "Time" : "X";
@@ -172,8 +172,6 @@ namespace LANNOLOR.Chart.TSPlot
                     else
                         colX.HeaderText = string.Format("{0}\r\n[{1}]", xTitle, tsData.XUnit);
 
-                    // Later series with more Y values than the first series has X values would
-                    // index past the last row.
                     gridTS.RowCount = tsData.XValues.Length;
 
                     for (int i = 0; i < tsData.XValues.Length; i++)
@@ -182,6 +180,8 @@ namespace LANNOLOR.Chart.TSPlot
                         else
                             gridTS[colX.Index, i].Value = tsData.XValues[i];
                 }
+                if (gridTS.RowCount < tsData.YValues.Length)
+                    gridTS.RowCount = tsData.YValues.Length;
 
                 DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
                 col.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
@@ -299,7 +299,11 @@ namespace LANNOLOR.Chart.TSPlot
                 menu.Items.Add(miRemove);
             }
             if (menu != null)
+            {
+                // The menu is disposed after it has closed, once its click has been handled.
+                menu.Closed += (s, args) => BeginInvoke(new MethodInvoker(menu.Dispose));
                 menu.Show(treeTS, e.X, e.Y);
+            }
         }
 
         /// <summary>

@@ -18,6 +18,7 @@ namespace LANNOLOR.Chart.TSPlot
     public sealed class TsPlotView : UserControl
     {
         private bool _inTsGridSeting;
+        private int _styleCount;
 
         /// <summary>
         /// The plotted time series and their styles.
@@ -108,9 +109,8 @@ namespace LANNOLOR.Chart.TSPlot
                 foreach (var target in OrderedTargets)
                 {
                     var tsChart = _tsPlotCharts[target];
-                    // Every series Tag must be a TimeSeriesDataEx; any other Tag type makes the
-                    // cast give null and the Id read throw.
-                    result.Add(target, tsChart.ChartTimeSeries.TsChart.Series.OfType<TimeSeriesLine>().Select(l => l.Tag as TimeSeriesDataEx).Select(tsd => tsd.Id).ToArray());
+                    // A series that is not a TimeSeriesDataEx gives an empty id.
+                    result.Add(target, tsChart.ChartTimeSeries.TsChart.Series.OfType<TimeSeriesLine>().Select(l => l.Tag as TimeSeriesData).Select(tsd => tsd.Id()).ToArray());
                 }
 
                 return result;
@@ -435,6 +435,7 @@ namespace LANNOLOR.Chart.TSPlot
                 return;
             }
             panelTSChart.Controls.Remove(_tsPlotCharts[target]);
+            _tsPlotCharts[target].Dispose();
             _tsPlotCharts.Remove(target);
             RearrangeChartControls();
         }
@@ -448,6 +449,7 @@ namespace LANNOLOR.Chart.TSPlot
             foreach (var c in _tsPlotCharts)
             {
                 c.Value.ChartTimeSeries.Clear();
+                c.Value.Dispose();
             }
             TSDict.Clear();
             _tsPlotCharts.Clear();
@@ -520,11 +522,11 @@ namespace LANNOLOR.Chart.TSPlot
             {
                 if (tsStyle == null)
                 {
-                    // The default name comes from the clock's minute, second and millisecond, so
-                    // two styles made in the same millisecond get the same name.
+                    // The default name comes from the clock's minute, second and millisecond and a
+                    // running count, so two styles made in the same millisecond differ too.
                     tsStyle = new TimeSeriesStyle
                     {
-                        Name = string.Format("TSS{0}{1}{2}", DateTime.Now.Minute, DateTime.Now.Second, DateTime.Now.Millisecond)
+                        Name = string.Format("TSS{0}{1}{2}-{3}", DateTime.Now.Minute, DateTime.Now.Second, DateTime.Now.Millisecond, ++_styleCount)
                     };
                 }
                 TSDict.Add(tsData, tsStyle);
@@ -534,10 +536,9 @@ namespace LANNOLOR.Chart.TSPlot
             {
                 tsStyle.TitleText = tsData.GetFullTitle();
             }
-            if (!string.IsNullOrEmpty(tsData.Unit))
+            if (!string.IsNullOrEmpty(tsData.Unit) && (tsStyle.Name == null || !tsStyle.Name.EndsWith(string.Format(" [{0}]", tsData.Unit))))
             {
-                // The unit is added each time the series is plotted, so a series plotted again
-                // gets one more " [unit]" on its name.
+                // The unit is added once; a name that already ends with it is kept.
                 tsStyle.Name = string.Format("{0} [{1}]", tsStyle.Name, tsData.Unit);
             }
             var target = tsData.Target();
@@ -574,9 +575,9 @@ namespace LANNOLOR.Chart.TSPlot
                 // are not removed below.
                 oTargets.AddRange(_tsPlotCharts.Keys.Where(t => !oTargets.Contains(t)));
             }
-            // This return skips ResumeLayout, leaving the panel's layout suspended.
             if (oTargets.Count <= 0)
             {
+                panelTSChart.ResumeLayout();
                 return;
             }
             // The height is split evenly by integer division: a 464 px panel with 3 charts gives

@@ -48,6 +48,7 @@ namespace LANNOLOR.Chart.TSPlot.Tests
             Assert.False(tsData.XisTime);
             Assert.Equal("sec", tsData.XUnit);
             Assert.Equal(new[] { 0.0, 120.0 }, tsData.XValues);
+            Assert.Equal(new[] { 0.0, 60.0, 240.0 }, _ctrl.CreatePlotData(Data("nonequidistant.dfs0"), 1, true).XValues);
         }
 
         [Fact]

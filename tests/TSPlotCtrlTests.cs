@@ -54,6 +54,7 @@ namespace LANNOLOR.Chart.TSPlot.Tests
                 Assert.Same(firstSeries, removed.Single());
                 Assert.Equal(new[] { second }, ctrl.Pages);
                 Assert.Same(second, ctrl.SelectedPage);
+                Assert.Equal(4, selections);
                 Assert.Equal(1, tabs.TabCount);
 
                 ctrl.AddPage();
@@ -148,6 +149,14 @@ namespace LANNOLOR.Chart.TSPlot.Tests
             var chart = Find<TimeSeriesChartView>(page).ChartTimeSeries.TsChart;
             Assert.Equal(new object[] { level, level2 }, chart.Series.Select(s => s.Tag));
             Assert.Equal(new[] { 10.0, 20.0 }, chart.Series[0].YValues);
+
+            // a later series with more values than the first adds rows
+            var longer = new TimeSeriesData { FilePath = level.FilePath, Group = level.Group, Name = "Longer", XValues = new[] { 1.0, 2.0, 3.0, 4.0 }, YValues = new[] { 1.0, 2.0, 3.0, 4.0 } };
+            ctrl.SelectedPage = page;
+            ctrl.PlotTimeSeries(longer, null, false);
+            tree.SelectedNode = file;
+            Assert.Equal(4, grid.RowCount);
+            Assert.Equal(4.0, grid[3, 3].Value);
         }
 
         [Fact]

@@ -144,6 +144,12 @@ namespace LANNOLOR.Chart.TSPlot.Tests
             Toc.SelectItem(Item(right));
             Toc.ChangeAppearance(Trigger.Draw);
             Assert.Equal(new object[] { right }, Tags(Charts()["Right"]));
+
+            // styles made in one call keep apart through a replot
+            var more = Enumerable.Range(0, 3).Select(i => (TimeSeriesData)Ts("m" + i, "Left", new[] { 1.0 }, new[] { 1.0 })).ToList();
+            _view.PlotTimeSeries(more.ToDictionary(m => m, m => (TimeSeriesStyle)null));
+            Toc.ChangeAppearance(Trigger.Draw);
+            Assert.All(Charts()["Left"].TsChart.Series.Cast<TimeSeriesLine>(), l => Assert.Same(_view.TSDict[(TimeSeriesData)l.Tag], l.Style));
         }
 
         [Fact]

@@ -1,7 +1,7 @@
 // Stand-in for the dfs file library (LANNOLOR.Generic.MikeZero.DFS and .DFS.Converters). It reads a
 // plain text form of a dfs0 file instead of the binary one; fields are separated by ';', blank
 // lines and lines starting with '#' are skipped:
-//   TimeAxis; <CalendarEquidistant|CalendarNonEquidistant|TimeEquidistant>; <start>; <time unit>; <delete value>
+//   TimeAxis; <CalendarEquidistant|CalendarNonEquidistant|TimeEquidistant|TimeNonEquidistant>; <start>; <time unit>; <delete value>
 //   Item; <name>; <quantity description>; <unit abbreviation>; <value type>      (one line per item)
 //   <time>; <value of item 1>; ...; <value of item n>                             (one line per time step)
 // <start> is a date-time (yyyy-MM-dd HH:mm:ss) on calendar axes and a number on a relative axis;
@@ -13,7 +13,7 @@ using LANNOLOR.Generic.MikeZero.DFS.Converters;
 
 namespace LANNOLOR.Generic.MikeZero.DFS
 {
-    public enum TimeAxisType { CalendarEquidistant, CalendarNonEquidistant, TimeEquidistant }
+    public enum TimeAxisType { CalendarEquidistant, CalendarNonEquidistant, TimeEquidistant, TimeNonEquidistant }
 
     public enum DataValueType { Instantaneous, Accumulated, StepAccumulated, MeanStepBackward, MeanStepForward }
 
@@ -155,7 +155,7 @@ namespace LANNOLOR.Generic.MikeZero.DFS
             var header = lines[0].Expect("TimeAxis", 5);
             var axisType = header.Enum<TimeAxisType>(1);
             DfsTemporalAxis axis;
-            if (axisType == TimeAxisType.TimeEquidistant)
+            if (axisType == TimeAxisType.TimeEquidistant || axisType == TimeAxisType.TimeNonEquidistant)
             {
                 header.Number(2);
                 axis = new DfsTemporalAxis();
