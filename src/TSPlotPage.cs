@@ -44,7 +44,7 @@ namespace LANNOLOR.Chart.TSPlot
         /// <value>The style of the chart.</value>
         public ChartStyle ChartStyle
         {
-            get { return ((TimeSeriesChartView)tsPlotChart).ChartTimeSeries.ChartStyle; }
+            get { return tsPlotChart.ChartTimeSeries.ChartStyle; }
         }
 
         /// <summary>
@@ -120,13 +120,13 @@ namespace LANNOLOR.Chart.TSPlot
             // appears in the table before it is drawn on the chart.
             treeTS.SelectedNode = dataNode;
 
-            ((TimeSeriesChartView)tsPlotChart).ChartTimeSeries.PlotTimeSeries(tsData, tsStyle);
+            tsPlotChart.ChartTimeSeries.PlotTimeSeries(tsData, tsStyle);
 
         }
 
         public TimeSeriesStyle GetTimeSeriesStyle(TimeSeriesData tsData)
         {
-            return ((TimeSeriesChartView)tsPlotChart).ChartTimeSeries.GetTimeSeriesStyle(tsData);
+            return tsPlotChart.ChartTimeSeries.GetTimeSeriesStyle(tsData);
         }
 
         [Obsolete]
@@ -239,7 +239,7 @@ namespace LANNOLOR.Chart.TSPlot
             // so tsData stays usable after the node is gone.
             node.Remove();
 
-            ((TimeSeriesChartView)tsPlotChart).ChartTimeSeries.RemoveTimeSeries(tsData);
+            tsPlotChart.ChartTimeSeries.RemoveTimeSeries(tsData);
             TSList.Remove(tsData);
         }
 
@@ -260,10 +260,9 @@ namespace LANNOLOR.Chart.TSPlot
         /// <param name="e">The <see cref="System.Windows.Forms.DataGridViewRowPostPaintEventArgs"/> instance containing the event data.</param>
         private void gridTS_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {
-            Rectangle bounds = e.RowBounds;
             // The row number is drawn right-aligned, 4 pixels in from the right edge of the row
             // header.
-            Rectangle rectangle = new Rectangle(bounds.Location.X, e.RowBounds.Y, gridTS.RowHeadersWidth - 4, e.RowBounds.Height);
+            Rectangle rectangle = new Rectangle(e.RowBounds.X, e.RowBounds.Y, gridTS.RowHeadersWidth - 4, e.RowBounds.Height);
             // Numbering is 1-based, so row index 0 is shown as 1.
             TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(), gridTS.RowHeadersDefaultCellStyle.Font, rectangle, gridTS.RowHeadersDefaultCellStyle.ForeColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
         }
@@ -376,8 +375,7 @@ namespace LANNOLOR.Chart.TSPlot
             // before.
             if (gridTS.GetCellCount(DataGridViewElementStates.Selected) > 0)
             {
-                DataObject clipBoard = gridTS.GetClipboardContent();
-                System.Windows.Forms.Clipboard.SetDataObject(clipBoard);
+                Clipboard.SetDataObject(gridTS.GetClipboardContent());
             }
         }
 
