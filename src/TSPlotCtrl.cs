@@ -209,7 +209,7 @@ namespace LANNOLOR.Chart.TSPlot
             // check the selected page
             if (this.SelectedPage != null)
             {
-                System.Windows.Forms.TabPage page = this.SelectedPage.Tab;
+                TabPage page = this.SelectedPage.Tab;
                 if (page.RectangleToScreen(page.ClientRectangle).Contains(screenX, screenY))
                     return this.SelectedPage;
             }
@@ -269,21 +269,21 @@ namespace LANNOLOR.Chart.TSPlot
             }
 
             var units = EUMWrapper.GetItemAllowedUnits((eumItem)TimeUnitItem);
-            var xIsEqDistTime = units.Contains<eumUnit>(fileInfo.TimeAxis.TimeUnit);
+            var xUnitIsTime = units.Contains<eumUnit>(fileInfo.TimeAxis.TimeUnit);
             // A time-type unit is converted to seconds on calendar axes. On a non-calendar axis it
             // is converted to the user's unit for the time item. Any other unit is kept as stored
             // in the file.
-            int unitValue = xIsEqDistTime ? (int)eumUnit.eumUsec : (int)fileInfo.TimeAxis.TimeUnit;
+            int unitValue = xUnitIsTime ? (int)eumUnit.eumUsec : (int)fileInfo.TimeAxis.TimeUnit;
             if (!tsData.XisTime)
             {
-                if (xIsEqDistTime)
+                if (xUnitIsTime)
                     EUMWrapper.eumGetItemUserUnit(TimeUnitItem, out unitValue);
             }
-            string waterYear;
-            EUMWrapper.eumGetUnitAbbreviation(unitValue, out waterYear);
+            string xUnit;
+            EUMWrapper.eumGetUnitAbbreviation(unitValue, out xUnit);
 
-            // if it's time axis, make sure to blank out waterYear if xIsEqDistTime is true. 
-            tsData.XUnit = (tsData.XisTime && xIsEqDistTime) ? string.Empty : waterYear;
+            // if it's time axis, make sure to blank out xUnit if xUnitIsTime is true. 
+            tsData.XUnit = (tsData.XisTime && xUnitIsTime) ? string.Empty : xUnit;
 
             for (int timeStepNo = 0; timeStepNo < tsData.XValues.Length; timeStepNo++)
             {
@@ -302,7 +302,7 @@ namespace LANNOLOR.Chart.TSPlot
                     case TimeAxisType.TimeNonEquidistant:
                     case TimeAxisType.TimeEquidistant:
                         double xvalue;
-                        if (xIsEqDistTime)
+                        if (xUnitIsTime)
                         {
                             EUMWrapper.eumConvertUnit((int)fileInfo.TimeAxis.TimeUnit, item.Time, unitValue, out xvalue);
                             tsData.XValues[timeStepNo] = xvalue;
@@ -365,18 +365,18 @@ namespace LANNOLOR.Chart.TSPlot
                 return CreatePlotData(dfsFile, itemName);
         }
 
-        public TimeSeriesData CreatePlotData(IResultData iData, int qualityIndex, int reachIndex, int elementIndex)
+        public TimeSeriesData CreatePlotData(IResultData iData, int quantityIndex, int reachIndex, int elementIndex)
         {
             if (iData == null)
                 return null;
 
-            if (qualityIndex < 0 || qualityIndex >= iData.Quantities.Count)
+            if (quantityIndex < 0 || quantityIndex >= iData.Quantities.Count)
                 return null;
 
             if (reachIndex < 0 || reachIndex >= iData.Reaches.Count)
                 return null;
 
-            var quantity = iData.Quantities[qualityIndex];
+            var quantity = iData.Quantities[quantityIndex];
             var reach = iData.Reaches[reachIndex];
             var dataItem = reach.GetDataItem(quantity);
             if (dataItem == null)
@@ -415,26 +415,26 @@ namespace LANNOLOR.Chart.TSPlot
             return tsData;
         }
 
-        public TimeSeriesData CreatePlotData(IResultData iData, int qualityIndex, string reachName, double chainage, int index)
+        public TimeSeriesData CreatePlotData(IResultData iData, int quantityIndex, string reachName, double chainage, int index)
         {
             if (iData == null)
                 return null;
 
-            if (qualityIndex < 0 || qualityIndex >= iData.Quantities.Count)
+            if (quantityIndex < 0 || quantityIndex >= iData.Quantities.Count)
                 return null;
             
             var reaches = GetReaches(iData, reachName, chainage);
             if (reaches.Count == 0)
                 return null;
 
-            var quantity = iData.Quantities[qualityIndex];
+            var quantity = iData.Quantities[quantityIndex];
             // An index outside the list of matching reaches falls back to the first of them.
             var reach = index >= 0 && index < reaches.Count ? reaches[index] : reaches[0];
             var dataItem = reach.GetDataItem(quantity);
             if (dataItem == null)
                 return null;
 
-            int reachcIndex = -1;
+            int gridPointIndex = -1;
             for (int i = 0; i < reach.GridPoints.Count; i++)
             {
                 // A grid point matches when its chainage is within 0.01 of the requested one. The
@@ -442,11 +442,11 @@ namespace LANNOLOR.Chart.TSPlot
                 double diff = reach.GridPoints[i].Chainage - chainage;
                 if (diff >= -0.01 && diff <= 0.01)
                 {
-                    reachcIndex = i;
+                    gridPointIndex = i;
                     break;
                 }
             }
-            if (reachcIndex < 0)
+            if (gridPointIndex < 0)
                 return null;
 
             int elementIndex = -1;
@@ -454,7 +454,7 @@ namespace LANNOLOR.Chart.TSPlot
             // no element, the result is null.
             for (int i = 0; i < dataItem.IndexList.Length; i++)
             {
-                if (dataItem.IndexList[i] == reachcIndex)
+                if (dataItem.IndexList[i] == gridPointIndex)
                 {
                     elementIndex = i;
                     break;
@@ -504,7 +504,7 @@ namespace LANNOLOR.Chart.TSPlot
             return list;
         }
 
-        public TimeSeriesData CreatePlotData(string res1dFile, int qualityIndex, int reachIndex, int elementIndex, bool useUbg)
+        public TimeSeriesData CreatePlotData(string res1dFile, int quantityIndex, int reachIndex, int elementIndex, bool useUbg)
         {
             // Each call loads the whole result file before one series is taken from it.
             ResultData res1d = new ResultData();
@@ -512,7 +512,7 @@ namespace LANNOLOR.Chart.TSPlot
             res1d.Connection.FilePath = new FilePath(res1dFile);
             res1d.Connection.BridgeName = "res1d";
             res1d.Load(new Diagnostics());
-            return CreatePlotData(res1d, qualityIndex, reachIndex, elementIndex);
+            return CreatePlotData(res1d, quantityIndex, reachIndex, elementIndex);
         }
         #endregion
 
