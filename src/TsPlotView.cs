@@ -17,7 +17,7 @@ namespace LANNOLOR.Chart.TSPlot
 {
     public sealed class TsPlotView : UserControl
     {
-        private bool _inTsGridSeting;
+        private bool _inTsGridSetting;
         private int _styleCount;
 
         /// <summary>
@@ -90,10 +90,10 @@ namespace LANNOLOR.Chart.TSPlot
             {
                 // Panel items are sorted by group, then by drawing position; only TsPlotItem
                 // entries count, and each group appears once, at its first item.
-                var orderedTarges = toc.StyleAppeareanceList.OrderBy(s => s.TargetIndex).ThenBy(s => s.DrawingIndex).OfType<TsPlotItem>().Select(i => i.TSData);
+                var orderedTsData = toc.StyleAppeareanceList.OrderBy(s => s.TargetIndex).ThenBy(s => s.DrawingIndex).OfType<TsPlotItem>().Select(i => i.TSData);
                 // Groups that have no chart are left out, so callers can index _tsPlotCharts with
                 // these keys.
-                var orderedGroups = orderedTarges.Select(t => t.Target()).Distinct().Where(t => _tsPlotCharts.ContainsKey(t));
+                var orderedGroups = orderedTsData.Select(t => t.Target()).Distinct().Where(t => _tsPlotCharts.ContainsKey(t));
                 return orderedGroups.ToList();
             }
         }
@@ -119,8 +119,7 @@ namespace LANNOLOR.Chart.TSPlot
 
         public IList<TimeSeriesDataEx> GetTsData()
         {
-            var tsData = TSDict.Keys.OfType<TimeSeriesDataEx>().ToList();
-            return tsData;
+            return TSDict.Keys.OfType<TimeSeriesDataEx>().ToList();
         }
 
         /// <summary>
@@ -256,7 +255,7 @@ namespace LANNOLOR.Chart.TSPlot
             var currentAppearance = toc.StyleAppeareanceCurrent as TsPlotItem;
             // Skipped while the panel is being rebuilt, so the grid is not refilled for the
             // transient current item.
-            if (currentAppearance == null || _inTsGridSeting)
+            if (currentAppearance == null || _inTsGridSetting)
             {
                 return;
             }
@@ -288,8 +287,8 @@ namespace LANNOLOR.Chart.TSPlot
 
             gridTS.Rows.Clear();
             gridTS.ColumnCount = 1;
-            var deeperToc = toc.StyleAppeareanceList.OrderBy(s => s.TargetIndex).ThenBy(s => s.DrawingIndex);
-            var sortedTsToc = deeperToc.Select(st => st as TsPlotItem).Where(st => st != null).ToList();
+            var orderedToc = toc.StyleAppeareanceList.OrderBy(s => s.TargetIndex).ThenBy(s => s.DrawingIndex);
+            var sortedTsToc = orderedToc.Select(st => st as TsPlotItem).Where(st => st != null).ToList();
             // The sorted panel list is walked backwards, so the last panel item is plotted first
             // and the first panel item is drawn on top.
             sortedTsToc.Reverse();
@@ -383,8 +382,7 @@ namespace LANNOLOR.Chart.TSPlot
             {
                 return;
             }
-            var tsData = tsStyle.TSData;
-            RemoveTs(tsData);
+            RemoveTs(tsStyle.TSData);
         }
 
         /// <summary>
@@ -613,29 +611,28 @@ namespace LANNOLOR.Chart.TSPlot
             {
                 return;
             }
-            _inTsGridSeting = true;
-            var tocGroupName = target;
+            _inTsGridSetting = true;
             TimeSeriesChartView tsPlotTarget = _tsPlotCharts[target];
             var tsLines = tsPlotTarget.ChartTimeSeries.TsChart.Series.Cast<TimeSeriesLine>();
             // 当后添加的TS（weak）比中第一个股增加的（strong）先出现，那么排到前面去。即后添加TS放在列表最前
-            var ids = tsLines.Select(tsLine => new TsPlotItem(TSDict[tsLine.Tag as TimeSeriesData], tsLine.Tag as TimeSeriesData)).ToList();
+            var items = tsLines.Select(tsLine => new TsPlotItem(TSDict[tsLine.Tag as TimeSeriesData], tsLine.Tag as TimeSeriesData)).ToList();
             // The chart's series list holds lines in plotting order; reversing it puts the most
             // recently added series at the top of the panel list.
-            ids.Reverse();
-            foreach (var id in ids)
+            items.Reverse();
+            foreach (var item in items)
             {
                 // Reverses drawing indices within the group: with 3 lines, an item at DrawingIndex
                 // 1 becomes 3 and one at 3 becomes 1, so the line added last is listed first in
                 // the panel.
-                id.DrawingIndex = ids.Count - id.DrawingIndex + 1;
+                item.DrawingIndex = items.Count - item.DrawingIndex + 1;
             }
 
-            toc.StyleAppeareanceList = ReplaceByGroup(toc.StyleAppeareanceList, ids, tocGroupName);
+            toc.StyleAppeareanceList = ReplaceByGroup(toc.StyleAppeareanceList, items, target);
 
             toc.UpdateContent();
             // The flag suppresses grid refills that UpdateContent raises through
             // OnCurrentItemChanged while the list is rebuilt.
-            _inTsGridSeting = false;
+            _inTsGridSetting = false;
         }
 
         /// <summary>
