@@ -64,7 +64,7 @@ namespace LANNOLOR.Chart.TSPlot
         /// </summary>
         public IDictionary<string, object> SaveWithoutData()
         {
-            var pairs = new Dictionary<string, object>
+            return new Dictionary<string, object>
             {
                 {"Id", Id},
                 {"Group", Group},
@@ -74,7 +74,6 @@ namespace LANNOLOR.Chart.TSPlot
                 {"Name", Name},
                 {"Unit", Unit},
             };
-            return pairs;
         }
     }
 

@@ -21,7 +21,7 @@ namespace LANNOLOR.Chart.TSPlot
         private IDictionary<double, IList<double>> _jointData;
 
         private double _nullValue;
-        private IList<double> _dts;
+        private IList<double> _xValues;
         private bool _isTimeX;
         #endregion
 
@@ -53,11 +53,10 @@ namespace LANNOLOR.Chart.TSPlot
             ContextMenuStrip = menu;
 
             _colX = new DataGridViewTextBoxColumn();
-            var dataGridViewCellStyle3 = new DataGridViewCellStyle
+            _colX.DefaultCellStyle = new DataGridViewCellStyle
             {
                 Alignment = DataGridViewContentAlignment.MiddleCenter
             };
-            _colX.DefaultCellStyle = dataGridViewCellStyle3;
             _colX.HeaderText = Resources.TsTabularView_Column_Time;
             _colX.Name = "colX";
             _colX.ReadOnly = true;
@@ -72,7 +71,7 @@ namespace LANNOLOR.Chart.TSPlot
             VirtualMode = true;
             CellValueNeeded += TsTabularView_CellValueNeeded;
 
-            RowPostPaint += gridTS_RowPostPaint;
+            RowPostPaint += TsTabularView_RowPostPaint;
             miCopyData.Click += miCopyData_Click;
         }
         #endregion
@@ -148,10 +147,10 @@ namespace LANNOLOR.Chart.TSPlot
             if (column != null)
                 Columns.Remove(column);
             _jointData = JoinTsData(_tsDataList);
-            _dts = _jointData.Keys.ToList();
+            _xValues = _jointData.Keys.ToList();
             // RowCount can't be set below 1 while AllowUserToAddRows is set.
-            if (_dts.Count > 0)
-                RowCount = _dts.Count;
+            if (_xValues.Count > 0)
+                RowCount = _xValues.Count;
             else
                 Rows.Clear();
         }
@@ -206,7 +205,7 @@ namespace LANNOLOR.Chart.TSPlot
 
             // add rows           
             RowCount = jointData.Count;
-            _dts = jointData.Keys.ToList();
+            _xValues = jointData.Keys.ToList();
             _jointData = jointData;
         }
         #endregion
@@ -224,20 +223,20 @@ namespace LANNOLOR.Chart.TSPlot
                 if (_isTimeX)
                 {
                     // Date time format
-                    var time = DateTime.FromOADate(_dts[e.RowIndex]);
+                    var time = DateTime.FromOADate(_xValues[e.RowIndex]);
 
                     e.Value = string.Format("{0:G}", time);
                 }
                 else
                 {
                     // Numeric format -- only for XY plots (not for Time)
-                    e.Value = string.Format("{0:g6}", _dts[e.RowIndex]);
+                    e.Value = string.Format("{0:g6}", _xValues[e.RowIndex]);
                 }
             }
             else
             {
                 // not the X column
-                var value = _jointData[_dts[e.RowIndex]][e.ColumnIndex - 1];
+                var value = _jointData[_xValues[e.RowIndex]][e.ColumnIndex - 1];
 
                 // NaN marks a missing point from the join. A value equal to the latest series'
                 // null marker is also shown as empty. Equals is used because NaN never compares
@@ -249,7 +248,7 @@ namespace LANNOLOR.Chart.TSPlot
             }
         }
 
-        private void gridTS_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
+        private void TsTabularView_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {
             // The row number is drawn in the header, right-aligned 4 pixels inside its edge, and
             // it counts from 1.
