@@ -45,7 +45,7 @@ namespace LANNOLOR.Chart.TSPlot.Tests
             return FindAll<T>(parent).First();
         }
 
-        /// <summary>Reads a private field of the first commit's controls.</summary>
+        /// <summary>Reads a private field of a control.</summary>
         public static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
